@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Xml;
+using System.Windows.Forms;
+
+namespace Avatar
+{
+    public struct Updater
+    {
+        public static string SoftDownUrl = null;
+        public static string SoftVerson = null;
+        public static string SoftChanges = null;
+
+
+        public static string UpdaterVerson = null;
+        public static string UpdaterDownUrl = null;
+
+        public static bool IsShowMsg = false;
+        public static bool IsNewSoft = false;
+        public static bool IsNewUpdater = false;
+    }
+
+    public class UpdateHelper
+    {     
+        public const string URL_UPDATE_XML = "http://updates.example/Updater/Updater/Updater.xml";
+        public const string URL_DOWN_UPDATER = "http://updates.example/Updater/Updater/Updater.exe";
+
+
+        /// <summary>
+        /// 检查新版本
+        /// </summary>
+        /// <returns></returns>
+        public static bool CheckNewVersion(string softName)
+        {
+            try
+            {           
+                    WebClient client = new WebClient();
+                    Stream stream = client.OpenRead(URL_UPDATE_XML);
+                    XmlDocument doc = new XmlDocument();
+                    doc.XmlResolver = null;
+                    doc.Load(stream);
+                    XmlNode root = doc.SelectSingleNode("Updater");
+                    foreach (XmlNode subNode in root)
+                    {
+                        if (subNode.Name == "Soft" && subNode.Attributes["Name"].Value == softName)//自己的软件更新版本
+                        {
+                            Updater.SoftVerson = subNode["Verson"].InnerText;
+                            Updater.SoftChanges = subNode["Changes"].InnerText;
+                            Updater.SoftDownUrl = subNode["DownUrl2"].InnerText;
+                            if (Convert.ToDateTime(Updater.SoftVerson) > Convert.ToDateTime(App.VERSION))
+                                Updater.IsNewSoft = true;                           
+                        }
+                        if (subNode.Name == "Soft" && subNode.Attributes["Name"].Value == "Updater")//更新器更新版本
+                        {
+                            Updater.UpdaterVerson = subNode["Verson"].InnerText;
+                            Updater.UpdaterDownUrl = subNode["DownUrl"].InnerText;
+                            if (Convert.ToDateTime(Updater.UpdaterVerson) > Convert.ToDateTime(App.UPDATER_VERSION))
+                                Updater.IsNewSoft = true;
+                        }
+                    }
+                    return true;                                     
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+        }
+
+
+        /// <summary>
+        /// 下载文件
+        /// </summary>
+        /// <param name="downUrl">下载文件地址</param>
+        /// <param name="saveDir">存到本地的路径</param>
+        /// <param name="progressBar">用于显示的进度条</param>
+        /// <param name="label">用于显示进度的标签</param>
+        public static void DownloadFile(string downUrl, string saveDir, ProgressBar progressBar = null,Label label=null)
+        {
+            float percent = 0;
+            try
+            {
+                HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
+                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
+                long totalBytes = myrp.ContentLength;
+                if (progressBar != null)
+                {
+                    progressBar.Maximum = (int)totalBytes;
+                }
+                Stream st = myrp.GetResponseStream();
+                Stream so = new FileStream(saveDir, FileMode.Create);
+                long totalDownloadedByte = 0;
+                byte[] by = new byte[1024];
+                int osize = st.Read(by, 0, (int)by.Length);
+                while (osize > 0)
+                {
+                    totalDownloadedByte = osize + totalDownloadedByte;
+                    Application.DoEvents();
+                    so.Write(by, 0, osize);
+                    if (progressBar != null)
+                    {
+                        progressBar.Value = (int)totalDownloadedByte;
+                    }
+                    osize = st.Read(by, 0, (int)by.Length);
+
+                    percent = (float)totalDownloadedByte / (float)totalBytes*100;
+                    if (label != null)
+                        label.Text = "当前下载进度：" + percent.ToString("n") + "%";
+                    Application.DoEvents();   //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息 
+                }
+                so.Close();
+                st.Close();
+            }
+            catch (Exception ex)
+            {
+                if (label != null)
+                    label.Text = "下载发生错误，请尝试重新升级或联系客服。\n错误原因：" + ex.Message;
+           
+            }
+        }
+    }
+}
