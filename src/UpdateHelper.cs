@@ -56,7 +56,7 @@ namespace Avatar
                             Updater.UpdaterVerson = subNode["Verson"].InnerText;
                             Updater.UpdaterDownUrl = subNode["DownUrl"].InnerText;
                             if (Convert.ToDateTime(Updater.UpdaterVerson) > Convert.ToDateTime(App.UPDATER_VERSION))
-                                Updater.IsNewSoft = true;
+                                Updater.IsNewUpdater = true;
                         }
                     }
                     return true;                                     
