@@ -79,17 +79,19 @@ namespace Avatar
         public static void DownloadFile(string downUrl, string saveDir, ProgressBar progressBar = null,Label label=null)
         {
             float percent = 0;
+            HttpWebResponse myrp = null;
+            Stream st = null, so = null;
             try
             {
                 HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
-                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
+                myrp = (HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
                 if (progressBar != null)
                 {
                     progressBar.Maximum = (int)totalBytes;
                 }
-                Stream st = myrp.GetResponseStream();
-                Stream so = new FileStream(saveDir, FileMode.Create);
+                st = myrp.GetResponseStream();
+                so = new FileStream(saveDir, FileMode.Create);
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024];
                 int osize = st.Read(by, 0, (int)by.Length);
@@ -117,6 +119,12 @@ namespace Avatar
                 if (label != null)
                     label.Text = "下载发生错误，请尝试重新升级或联系客服。\n错误原因：" + ex.Message;
            
+            }
+            finally
+            {
+                if (so != null) so.Close();
+                if (st != null) st.Close();
+                if (myrp != null) myrp.Close();
             }
         }
     }

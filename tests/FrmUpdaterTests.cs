@@ -103,6 +103,22 @@ namespace Avatar.Tests
         }
 
         [Fact]
+        public void ReDownAfterABrokenDownloadWritesTheFile()
+        {
+            string target = Path.Combine(Dir, "broken.bin");
+            using (var server = new Server { Breaks = 1, Body = new byte[200000] })
+                Start(form =>
+                {
+                    Assert.Contains("错误", WaitForDownload(form));
+                    server.Body = Encoding.ASCII.GetBytes("new build");
+                    Find<Button>(form, "btnReDown").PerformClick();
+                    Assert.Equal("当前下载进度：100.00%", Find<Label>(form, "lblMsg").Text);
+                    Assert.Equal("new build", File.ReadAllText(target));
+                    Find<Button>(form, "btnExit").PerformClick();
+                }, server.Url("broken.bin"), target);
+        }
+
+        [Fact]
         public void RestartStartsTheDownloadedSoftware()
         {
             string target = Path.Combine(Dir, "soft.sh"), marker = Path.Combine(Dir, "started.txt");

@@ -1,24 +1,28 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 
 namespace Avatar.Tests
 {
     /// <summary>
-    /// HTTP server on this machine: answers every request with Status and Body.
+    /// HTTP server on this machine: answers every request with Status and Body;
+    /// the first Breaks answers are cut off halfway through the body by a reset.
     /// </summary>
     sealed class Server : IDisposable
     {
-        readonly HttpListener listener = new HttpListener();
-        public readonly int Port = FreePort();
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly int Port;
         public int Status = 200;
         public byte[] Body = new byte[0];
+        public int Breaks;
 
         public Server()
         {
-            listener.Prefixes.Add("http://*:" + Port + "/");
             listener.Start();
-            listener.BeginGetContext(Serve, null);
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.BeginAcceptSocket(Serve, null);
         }
 
         public string Url(string path) => "http://127.0.0.1:" + Port + "/" + path;
@@ -36,12 +40,24 @@ namespace Avatar.Tests
         {
             try
             {
-                var context = listener.EndGetContext(result);
-                listener.BeginGetContext(Serve, null);
-                context.Response.StatusCode = Status;
-                context.Response.ContentLength64 = Body.Length;
-                context.Response.OutputStream.Write(Body, 0, Body.Length);
-                context.Response.Close();
+                using (var socket = listener.EndAcceptSocket(result))
+                {
+                    listener.BeginAcceptSocket(Serve, null);
+                    var request = new StringBuilder();
+                    var buffer = new byte[4096];
+                    while (!request.ToString().Contains("\r\n\r\n"))
+                        request.Append(Encoding.ASCII.GetString(buffer, 0, socket.Receive(buffer)));
+                    byte[] body = Body;
+                    socket.Send(Encoding.ASCII.GetBytes("HTTP/1.1 " + Status + " Status\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+                    if (Interlocked.Decrement(ref Breaks) >= 0)
+                    {
+                        socket.Send(body, body.Length / 2, SocketFlags.None);
+                        Thread.Sleep(200);
+                        socket.LingerState = new LingerOption(true, 0);
+                        return;
+                    }
+                    socket.Send(body);
+                }
             }
             catch (Exception)
             {
@@ -49,6 +65,6 @@ namespace Avatar.Tests
             }
         }
 
-        public void Dispose() => listener.Close();
+        public void Dispose() => listener.Stop();
     }
 }
