@@ -35,8 +35,9 @@ namespace Avatar
         {
             try
             {           
-                    WebClient client = new WebClient();
-                    Stream stream = client.OpenRead(URL_UPDATE_XML);
+                using (WebClient client = new WebClient())
+                using (Stream stream = client.OpenRead(URL_UPDATE_XML))
+                {
                     XmlDocument doc = new XmlDocument();
                     doc.XmlResolver = null;
                     doc.Load(stream);
@@ -60,6 +61,7 @@ namespace Avatar
                         }
                     }
                     return true;                                     
+                }
             }
             catch (Exception)
             {
