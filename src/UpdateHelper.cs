@@ -88,7 +88,7 @@ namespace Avatar
                 HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
                 myrp = (HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
-                if (progressBar != null)
+                if (progressBar != null && totalBytes >= 0)
                 {
                     progressBar.Maximum = (int)totalBytes;
                 }
@@ -102,7 +102,7 @@ namespace Avatar
                     totalDownloadedByte = osize + totalDownloadedByte;
                     Application.DoEvents();
                     so.Write(by, 0, osize);
-                    if (progressBar != null)
+                    if (progressBar != null && totalBytes >= 0)
                     {
                         progressBar.Value = (int)totalDownloadedByte;
                     }
