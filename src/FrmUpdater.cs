@@ -39,12 +39,16 @@ namespace Avatar
         private void tmrDown_Tick(object sender, EventArgs e)
         {
             tmrDown.Enabled = false;
+            btnRestart.Enabled = btnReDown.Enabled = false;
             UpdateHelper.DownloadFile(DownUrl, RestartSoft, progressBar1,lblMsg);
+            btnRestart.Enabled = btnReDown.Enabled = true;
         }
 
         private void btnReDown_Click(object sender, EventArgs e)
         {
+            btnRestart.Enabled = btnReDown.Enabled = false;
             UpdateHelper.DownloadFile(DownUrl, RestartSoft, progressBar1, lblMsg);
+            btnRestart.Enabled = btnReDown.Enabled = true;
         }
 
         private void chkAutoUpdate_CheckedChanged(object sender, EventArgs e)
