@@ -113,8 +113,6 @@ namespace Avatar
                         label.Text = "当前下载进度：" + percent.ToString("n") + "%";
                     Application.DoEvents();   //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息 
                 }
-                so.Close();
-                st.Close();
             }
             catch (Exception ex)
             {
