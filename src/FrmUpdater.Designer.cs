@@ -108,7 +108,7 @@ namespace Avatar
             this.Name = "FrmUpdater";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "示例软件自动升级工具";
-            this.Load += new System.EventHandler(this.FrmMain_Load);
+            this.Load += new System.EventHandler(this.FrmUpdater_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

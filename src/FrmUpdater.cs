@@ -16,7 +16,7 @@ namespace Avatar
         }
 
 
-        private void FrmMain_Load(object sender, EventArgs e)
+        private void FrmUpdater_Load(object sender, EventArgs e)
         {
 
             this.Text = this.Text + " " + App.VERSION;
