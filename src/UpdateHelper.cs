@@ -75,43 +75,43 @@ namespace Avatar
         /// 下载文件
         /// </summary>
         /// <param name="downUrl">下载文件地址</param>
-        /// <param name="saveDir">存到本地的路径</param>
+        /// <param name="savePath">存到本地的路径</param>
         /// <param name="progressBar">用于显示的进度条</param>
         /// <param name="label">用于显示进度的标签</param>
-        public static void DownloadFile(string downUrl, string saveDir, ProgressBar progressBar = null,Label label=null)
+        public static void DownloadFile(string downUrl, string savePath, ProgressBar progressBar = null,Label label=null)
         {
             float percent = 0;
-            HttpWebResponse myrp = null;
-            Stream st = null, so = null;
+            HttpWebResponse response = null;
+            Stream responseStream = null, fileStream = null;
             try
             {
-                HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
-                myrp = (HttpWebResponse)Myrq.GetResponse();
-                long totalBytes = myrp.ContentLength;
+                HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(downUrl);
+                response = (HttpWebResponse)request.GetResponse();
+                long totalBytes = response.ContentLength;
                 if (progressBar != null && totalBytes >= 0)
                 {
                     progressBar.Maximum = (int)totalBytes;
                 }
-                st = myrp.GetResponseStream();
-                so = new FileStream(saveDir, FileMode.Create);
+                responseStream = response.GetResponseStream();
+                fileStream = new FileStream(savePath, FileMode.Create);
                 long totalDownloadedByte = 0;
-                byte[] by = new byte[1024];
-                int osize = st.Read(by, 0, (int)by.Length);
-                while (osize > 0)
+                byte[] buffer = new byte[1024];
+                int readSize = responseStream.Read(buffer, 0, buffer.Length);
+                while (readSize > 0)
                 {
-                    totalDownloadedByte = osize + totalDownloadedByte;
+                    totalDownloadedByte = readSize + totalDownloadedByte;
                     Application.DoEvents();
-                    so.Write(by, 0, osize);
+                    fileStream.Write(buffer, 0, readSize);
                     if (progressBar != null && totalBytes >= 0)
                     {
                         progressBar.Value = (int)totalDownloadedByte;
                     }
-                    osize = st.Read(by, 0, (int)by.Length);
+                    readSize = responseStream.Read(buffer, 0, buffer.Length);
 
-                    percent = (float)totalDownloadedByte / (float)totalBytes*100;
+                    percent = (float)totalDownloadedByte / totalBytes*100;
                     if (label != null)
                         label.Text = "当前下载进度：" + percent.ToString("n") + "%";
-                    Application.DoEvents();   //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息 
+                    Application.DoEvents();   //必须加注这句代码，否则label将因为循环执行太快而来不及显示信息 
                 }
             }
             catch (Exception ex)
@@ -122,9 +122,9 @@ namespace Avatar
             }
             finally
             {
-                if (so != null) so.Close();
-                if (st != null) st.Close();
-                if (myrp != null) myrp.Close();
+                if (fileStream != null) fileStream.Close();
+                if (responseStream != null) responseStream.Close();
+                if (response != null) response.Close();
             }
         }
     }
