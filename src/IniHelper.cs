@@ -40,7 +40,7 @@ namespace Avatar
         {
             StringBuilder temp = new StringBuilder(255);
             // 每一个线程得到得到一个的temp变量，在单线程和多线程环境下都没有问题
-            int i = GetPrivateProfileString(section, key, "", temp, 255, file);
+            GetPrivateProfileString(section, key, "", temp, 255, file);
             if (temp.ToString().Length > 0)
                 return temp.ToString();
             else
@@ -50,7 +50,7 @@ namespace Avatar
         public static bool GetBoolean(string section, string key, bool defValue = false)
         {
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(section, key, "", temp, 255, file);
+            GetPrivateProfileString(section, key, "", temp, 255, file);
             if (temp.ToString().Length == 0)
                 return defValue;
             else if (temp.ToString().ToUpper() == "TRUE")
@@ -63,7 +63,7 @@ namespace Avatar
         {
             StringBuilder temp = new StringBuilder(255);
             // 每一个线程得到得到一个的temp变量，在单线程和多线程环境下都没有问题
-            int i = GetPrivateProfileString(section, key, "", temp, 255, file);
+            GetPrivateProfileString(section, key, "", temp, 255, file);
             if (temp.ToString().Length > 0)
                 return Convert.ToInt32(temp.ToString());
             else
@@ -74,7 +74,7 @@ namespace Avatar
         {
             StringBuilder temp = new StringBuilder(255);
             // 每一个线程得到得到一个的temp变量，在单线程和多线程环境下都没有问题
-            int i = GetPrivateProfileString(section, key, "", temp, 255, file);
+            GetPrivateProfileString(section, key, "", temp, 255, file);
             if (temp.ToString().Length > 0)
                 return Convert.ToSingle(temp.ToString());
             else
