@@ -1,6 +1,3 @@
-using System.Windows.Forms;
-using Avatar;
-
 namespace Avatar
 {
     public class App
